@@ -182,8 +182,8 @@ namespace EvnoLix
 			int _length = 0;
 			byte[] _byte_data = null;
 			// Runs until Disconnect clears the flag, a closed pipe is seen, a negative length
-			// arrives, or the pipe is disposed. Each of these raises EventDisconnted once after
-			// the loop.
+			// arrives, the stream ends, or the pipe is disposed. Each of these raises
+			// EventDisconnted once after the loop.
 			while (m_isReaderWorker)
 			{
 				try
@@ -237,7 +237,7 @@ namespace EvnoLix
 							EventDataReceived(Encoding.Unicode.GetString(_byte_data));
 					}
 				}
-				catch (ObjectDisposedException exc)
+				catch (Exception exc) when (exc is ObjectDisposedException || exc is EndOfStreamException)
 				{ 
 					Log.ERROR(PIPELOG.ER242 + exc.ToString());
 					break;
@@ -245,7 +245,8 @@ namespace EvnoLix
 				catch (Exception exc)
 				{
 					// Any other error is logged and the loop goes on to the next frame, so one
-					// malformed read does not end the connection.
+					// malformed read does not end the connection. The end of the stream (the
+					// server went away) and a disposed pipe end the loop above.
 					Log.ERROR(PIPELOG.ER242 + exc.ToString());
 				}
 			}

@@ -166,7 +166,7 @@ namespace BeltaTia
             _evsanix_device_info.SendDepplinkAccount();
         }
 
-        void OnSendEvsanixRemoteConnectStat(string server_id, string client_id, EvsaNixConnectState stat)
+        void OnSendEvsanixRemoteConnectStat(string server_id, string client_id, Define.EvsanixConnectState stat)
         {
             bool notify_enable = _config.RemoteConnectNotify;
             // When notification is off, the event is only logged at debug level and nothing is
