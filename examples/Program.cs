@@ -2,6 +2,7 @@
 // encrypted settings, print every event, make each request, and read the service's INI settings.
 // Run: mono EvnoLixExample.exe PIPE AUTH_ID AUTH_TOKEN; it prints events until Enter is pressed.
 using System;
+using System.Threading;
 using EvnoLix;
 
 class Example
@@ -9,8 +10,9 @@ class Example
     static void Main(string[] args)
     {
         var ipc = new ServerIPC();
+        var disconnected = new ManualResetEvent(false);
         ipc.EVENT_ConnectedLocalIPC += () => Console.WriteLine(nameof(ipc.EVENT_ConnectedLocalIPC));
-        ipc.EVENT_DisconnectedLocalIPC += () => Console.WriteLine(nameof(ipc.EVENT_DisconnectedLocalIPC));
+        ipc.EVENT_DisconnectedLocalIPC += () => { Console.WriteLine(nameof(ipc.EVENT_DisconnectedLocalIPC)); disconnected.Set(); };
         ipc.EVENT_AuthCompleted += auth => Console.WriteLine($"{nameof(ipc.EVENT_AuthCompleted)} {auth}");
         ipc.EVENT_DeviceInfo += (code, id, password) => Console.WriteLine($"{nameof(ipc.EVENT_DeviceInfo)} {(Define.EvsanixErrorCode)code} {id} {password}");
         ipc.EVENT_DeviceInfoChanged += (id, password) => Console.WriteLine($"{nameof(ipc.EVENT_DeviceInfoChanged)} {id} {password}");
@@ -46,5 +48,6 @@ class Example
             ipc.ClosRemoteControled(ipc.DeviceIDControled);
         Console.ReadLine();
         ipc.CloseLocalPIPE();
+        disconnected.WaitOne(3000);
     }
 }
