@@ -29,22 +29,22 @@ namespace Tests
             Watch(IPC);
         }
 
-        public void Watch(ServerIPC IPC)
+        public void Watch(ServerIPC ipc)
         {
-            IPC.EVENT_ConnectedLocalIPC += () => _events.Add("Connected");
-            IPC.EVENT_DisconnectedLocalIPC += () => _events.Add("Disconnected");
-            IPC.EVENT_AuthCompleted += auth => _events.Add("Auth " + auth);
-            IPC.EVENT_DeviceInfo += (code, id, password) => _events.Add($"DeviceInfo {(Define.EvsanixErrorCode)code} {id} {password}");
-            IPC.EVENT_DeviceInfoChanged += (id, password) => _events.Add($"DeviceInfoChanged {id} {password}");
-            IPC.EVENT_EvsaNixVersion += version => _events.Add("Version " + version);
-            IPC.EVENT_EvsaNixConnectionState += (code, message, state) => _events.Add($"State {(Define.EvsanixErrorCode)code} {state}");
-            IPC.EVENT_EvsaNixConnectStateChanged += state => _events.Add("StateChanged " + state);
-            IPC.EVENT_RemoteControlStarted += id => _events.Add("Started " + id);
-            IPC.EVENT_RemoteControlStoped += id => _events.Add("Stoped " + id);
-            IPC.EVENT_RemoteControlSetPrompt += (code, message) => _events.Add($"SetPrompt {(Define.EvsanixErrorCode)code}");
-            IPC.EVENT_RemoteControlGetPrompt += (code, show, message) => _events.Add($"GetPrompt {(Define.EvsanixErrorCode)code} {show}");
-            IPC.EVENT_SendData += (code, message) => _events.Add($"SendData {(Define.EvsanixErrorCode)code}");
-            IPC.EVENT_ReceiveData += (code, data) => _events.Add($"ReceiveData {data._int_value} {data._double_value} {data._bool_value} {data._string_value}");
+            ipc.EVENT_ConnectedLocalIPC += () => _events.Add("Connected");
+            ipc.EVENT_DisconnectedLocalIPC += () => _events.Add("Disconnected");
+            ipc.EVENT_AuthCompleted += auth => _events.Add("Auth " + auth);
+            ipc.EVENT_DeviceInfo += (code, id, password) => _events.Add($"DeviceInfo {(Define.EvsanixErrorCode)code} {id} {password}");
+            ipc.EVENT_DeviceInfoChanged += (id, password) => _events.Add($"DeviceInfoChanged {id} {password}");
+            ipc.EVENT_EvsaNixVersion += version => _events.Add("Version " + version);
+            ipc.EVENT_EvsaNixConnectionState += (code, message, state) => _events.Add($"State {(Define.EvsanixErrorCode)code} {state}");
+            ipc.EVENT_EvsaNixConnectStateChanged += state => _events.Add("StateChanged " + state);
+            ipc.EVENT_RemoteControlStarted += id => _events.Add("Started " + id);
+            ipc.EVENT_RemoteControlStoped += id => _events.Add("Stoped " + id);
+            ipc.EVENT_RemoteControlSetPrompt += (code, message) => _events.Add($"SetPrompt {(Define.EvsanixErrorCode)code}");
+            ipc.EVENT_RemoteControlGetPrompt += (code, show, message) => _events.Add($"GetPrompt {(Define.EvsanixErrorCode)code} {show}");
+            ipc.EVENT_SendData += (code, message) => _events.Add($"SendData {(Define.EvsanixErrorCode)code}");
+            ipc.EVENT_ReceiveData += (code, data) => _events.Add($"ReceiveData {data._int_value} {data._double_value} {data._bool_value} {data._string_value}");
         }
 
         public bool Setup(string pipeName, string authID, string authToken)
