@@ -71,11 +71,14 @@ namespace Tests
             Assert.Equal(logs, config.LogPath);
             Assert.Equal(string.Empty, config.EvsanixPipeName);
             Assert.True(config.RemoteConnectNotify);
+            Assert.Equal(5, Utils.GetPrivateProfile(StringTable.GetString50(), "Missing", 5, SettingsFile));
 
             Call(service, "OnStart", new object[] { new string[0] });
+            Logger.VERBOSE("below the DEBUG level the service asks for");
             Call(service, "OnStop");
             var log = File.ReadAllLines(Directory.GetFiles(logs).Single());
             Assert.Contains(log, line => line.Contains("[INF] " + typeof(DordaRa).Assembly.GetName().Version));
+            Assert.DoesNotContain(log, line => line.Contains("[VRB]"));
             Assert.True(log.Count(line => line.Contains("[INF]")) >= 3, string.Join("\n", log));
         }
 

@@ -90,16 +90,16 @@ namespace EvnoLix
 			// instead of retrying on a dead pipe.
 			m_isReaderWorker = false; 
 
-			// Only a connected pipe has its reader, writer and stream closed; if the pipe already
-			// dropped, the fields are just set to null without closing them.
-			if (IsConnected())
+			// The reader, writer and stream are closed whether or not the pipe is still connected.
+			// After a failed Connect only the stream is there.
+			if (m_pipe != null)
 			{
 				// 关闭管道.
-				m_reader.Close();
-				m_reader.Dispose();
+				m_reader?.Close();
+				m_reader?.Dispose();
 				
-				m_writer.Close();
-				m_writer.Dispose();
+				m_writer?.Close();
+				m_writer?.Dispose();
 				
 				m_pipe.Close();
 				m_pipe.Dispose();  

@@ -89,7 +89,7 @@ namespace BeltaTia
 
         protected override void OnStop()
         {
-            _timer.Stop();
+            _timer?.Stop();
 
             Logger.INFO(StringTable.GetString29());
         }

@@ -39,11 +39,11 @@ namespace BeltaTia
             // level must not be null, or ToUpper throws.
             var upper_level = level.ToUpper();
             if (upper_level == StringTable.GetString40()) log_config = new LoggerConfiguration().MinimumLevel.Verbose();
-            else if (upper_level == StringTable.GetString24()) log_config = new LoggerConfiguration().MinimumLevel.Verbose();
-            else if (upper_level == StringTable.GetString16()) log_config = new LoggerConfiguration().MinimumLevel.Verbose();
-            else if (upper_level == StringTable.GetString41()) log_config = new LoggerConfiguration().MinimumLevel.Verbose();
-            else if (upper_level == StringTable.GetString42()) log_config = new LoggerConfiguration().MinimumLevel.Verbose();
-            else if (upper_level == StringTable.GetString43()) log_config = new LoggerConfiguration().MinimumLevel.Verbose();
+            else if (upper_level == StringTable.GetString24()) log_config = new LoggerConfiguration().MinimumLevel.Debug();
+            else if (upper_level == StringTable.GetString16()) log_config = new LoggerConfiguration().MinimumLevel.Information();
+            else if (upper_level == StringTable.GetString41()) log_config = new LoggerConfiguration().MinimumLevel.Warning();
+            else if (upper_level == StringTable.GetString42()) log_config = new LoggerConfiguration().MinimumLevel.Error();
+            else if (upper_level == StringTable.GetString43()) log_config = new LoggerConfiguration().MinimumLevel.Fatal();
             else log_config = new LoggerConfiguration().MinimumLevel.Verbose();
 
             // One file per day, keeping the last 31. Each file is capped at 1024*1024*1024 bytes =

@@ -52,9 +52,8 @@ namespace BeltaTia
                 if (typeof(T) == typeof(int))
                 {
                     int val = 0;
-                    // Missing or unparsable text gives 0, not def_value. def_value is returned
-                    // only when an exception is thrown.
-                    int.TryParse(sb.ToString(), out val);
+                    // Missing or unparsable text gives def_value.
+                    if (!int.TryParse(sb.ToString(), out val)) return def_value;
                     return (T)((object)val);
                 }
                 else if (typeof(string) == typeof(string))
@@ -152,20 +151,22 @@ namespace BeltaTia
             try
             {
                 // Opens read-only under HKLM. A missing key or value gives default_value.
-                RegistryKey os_key = Registry.LocalMachine.OpenSubKey(path);
-                if (os_key == null) return default_value;
+                using (RegistryKey os_key = Registry.LocalMachine.OpenSubKey(path))
+                {
+                    if (os_key == null) return default_value;
 
-                if (typeof(T) == typeof(int))
-                {
-                    var val = os_key.GetValue(key, default_value);
-                    // The cast throws InvalidCastException when the stored kind differs from T,
-                    // for example a string value read as int.
-                    return (T)val;
-                }
-                else if (typeof(string) == typeof(string))
-                {
-                    var val = os_key.GetValue(key, default_value);
-                    return (T)val;
+                    if (typeof(T) == typeof(int))
+                    {
+                        var val = os_key.GetValue(key, default_value);
+                        // The cast throws InvalidCastException when the stored kind differs from T,
+                        // for example a string value read as int.
+                        return (T)val;
+                    }
+                    else if (typeof(string) == typeof(string))
+                    {
+                        var val = os_key.GetValue(key, default_value);
+                        return (T)val;
+                    }
                 }
             }
             catch (Exception ex)
@@ -201,17 +202,20 @@ namespace BeltaTia
 
                 // int is stored as DWORD and string as REG_SZ. Any other T writes nothing and
                 // returns false.
-                if (typeof(T) == typeof(int))
+                using (os_key)
                 {
-                    os_key.SetValue(key, value, RegistryValueKind.DWord);
-                }
-                else if (typeof(T) == typeof(string))
-                {
-                    os_key.SetValue(key, value, RegistryValueKind.String);
-                }
-                else
-                {
-                    return false;
+                    if (typeof(T) == typeof(int))
+                    {
+                        os_key.SetValue(key, value, RegistryValueKind.DWord);
+                    }
+                    else if (typeof(T) == typeof(string))
+                    {
+                        os_key.SetValue(key, value, RegistryValueKind.String);
+                    }
+                    else
+                    {
+                        return false;
+                    }
                 }
             }
             catch (Exception ex)
@@ -258,18 +262,24 @@ namespace BeltaTia
         {
             EventLog event_log = new EventLog();
 
-            // Checking for and creating an event source needs administrative rights, which the
-            // LocalSystem account has.
-            if (!EventLog.SourceExists(app_name))
+            try
             {
-                EventLog.CreateEventSource(app_name, StringTable.GetString48());
-            }
-            event_log.Source = app_name;
+                // Checking for and creating an event source needs administrative rights, which the
+                // LocalSystem account has.
+                if (!EventLog.SourceExists(app_name))
+                {
+                    EventLog.CreateEventSource(app_name, StringTable.GetString48());
+                }
+                event_log.Source = app_name;
 
-            // Every entry is written with event ID 8 and type Information.
-            int event_id = 8;
-            event_log.WriteEntry(message, EventLogEntryType.Information, event_id);
-            event_log.Close();
+                // Every entry is written with event ID 8 and type Information.
+                int event_id = 8;
+                event_log.WriteEntry(message, EventLogEntryType.Information, event_id);
+            }
+            finally
+            {
+                event_log.Close();
+            }
         }
 
         internal struct IP4Addr
