@@ -217,17 +217,17 @@ namespace EvnoLix
                     EVENT_AuthCompleted?.Invoke(m_isAuthLcoalIPC);
                 }
                 else if (keyName == ba.bj.o()) {
-                    string version = string.Empty;
-                    string build = string.Empty;
+                    string deviceID = string.Empty;
+                    string password = string.Empty;
                     if (resultCode == (int)Define.EvsanixErrorCode.Success &&
                         recvJson.ContainsKey(ba.bj.y()))
                     {
                         JObject deviceInfo = recvJson[ba.bj.y()].ToObject<JObject>();
-                        version = deviceInfo[ba.bj.Z()].ToString();
-                        build = deviceInfo[ba.bj.z()].ToString();
+                        deviceID = deviceInfo[ba.bj.Z()].ToString();
+                        password = deviceInfo[ba.bj.z()].ToString();
                     }
 
-                    EVENT_DeviceInfo?.Invoke(resultCode, version, build);
+                    EVENT_DeviceInfo?.Invoke(resultCode, deviceID, password);
                 }
                 else if (keyName == ba.bj.x())
                 {
@@ -237,10 +237,10 @@ namespace EvnoLix
                     }
 
                     JObject deviceInfo = recvJson[ba.bj.y()].ToObject<JObject>();
-                    string version = deviceInfo[ba.bj.Z()].ToString();
-                    string build = deviceInfo[ba.bj.z()].ToString();
+                    string deviceID = deviceInfo[ba.bj.Z()].ToString();
+                    string password = deviceInfo[ba.bj.z()].ToString();
 
-                    EVENT_DeviceInfoChanged?.Invoke(version, build);
+                    EVENT_DeviceInfoChanged?.Invoke(deviceID, password);
                 }
                 else if (keyName == ba.bj.t())
                 {
@@ -270,8 +270,8 @@ namespace EvnoLix
                 {
                     if (recvJson.ContainsKey(ba.bj.y()))
                     {
-                        JObject deviceInfo = recvJson[ba.bj.y()].ToObject<JObject>();
-                        string version = deviceInfo[ba.bj.aa()].ToString();
+                        JObject versionInfo = recvJson[ba.bj.y()].ToObject<JObject>();
+                        string version = versionInfo[ba.bj.aa()].ToString();
 
                         EVENT_EvsaNixVersion?.Invoke(version);
                     }

@@ -56,9 +56,9 @@ namespace EvnoLix
         public static bool GetRemoteToolbarVisible()
         {
             // reverse configurations
-            int visiable = GetPrivateProfile<int>(ba.bj.E(), ba.bj.e(), 0, m_evsanixConfigFile);
+            int hide = GetPrivateProfile<int>(ba.bj.E(), ba.bj.e(), 0, m_evsanixConfigFile);
 
-            return visiable == 0;
+            return hide == 0;
         }
 
         public static bool SetFPS(Define.EvsanixUseConfig use_config, int custom_value = 0)

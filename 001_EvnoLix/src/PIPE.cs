@@ -145,9 +145,9 @@ namespace EvnoLix
 				// Frame header: first int is the character count, second is the byte count. For
 				// "ab" that is 2 then 4, followed by 4 bytes of UTF-16 text.
 				byte[] _byte_len = BitConverter.GetBytes(_int_jsonLength);
-				byte[] _byte_base64Len = BitConverter.GetBytes(_int_jsonLength * 2);
+				byte[] _byte_byteLen = BitConverter.GetBytes(_int_jsonLength * 2);
 				byte[] _byte_jsonData = Encoding.Unicode.GetBytes(data);
-				byte[] _byte_sendData = _byte_len.Concat(_byte_base64Len).Concat(_byte_jsonData).ToArray();
+				byte[] _byte_sendData = _byte_len.Concat(_byte_byteLen).Concat(_byte_jsonData).ToArray();
 
 				// Header and body go out in one Write call so the reader never sees a header
 				// without its payload.

@@ -257,7 +257,7 @@ namespace EvnoLix
 							{
 								JObject _json_jsonP3 = _json_jsonP2[IPCConst.JK_DATA].ToObject<JObject>();
 								// The stored ID is replaced before handlers run, so they can
-								// already read DeviceIDControlled.
+								// already read DeviceIDControled.
 								m_deviceIDControled = _json_jsonP3[IPCConst.JK_DEVICEID].ToString();
 
 								if(EVENT_RemoteControlStarted != null)
