@@ -312,7 +312,7 @@ namespace EvnoLix
 								// The comparison ignores case on the received value only, so it
 								// assumes JV_PROMPT_SHOW is lower case. A missing data object is
 								// reported as hidden.
-								_isRemotePrompt = _json_jsonP3[IPCConst.JK_PROMPT].ToString().ToLower() == IPCConst.JV_PROMPT_SHOW ? true:false;
+								_isRemotePrompt = _json_jsonP3[IPCConst.JK_PROMPT].ToString().ToLower() == IPCConst.JV_PROMPT_SHOW;
 							}
 
 							// 自定义数据

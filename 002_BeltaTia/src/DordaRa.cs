@@ -168,10 +168,9 @@ namespace BeltaTia
 
         void OnSendEvsanixRemoteConnectStat(string server_id, string client_id, Define.EvsanixConnectState stat)
         {
-            bool notify_enable = _config.RemoteConnectNotify;
             // When notification is off, the event is only logged at debug level and nothing is
             // sent.
-            if (!notify_enable) {
+            if (!_config.RemoteConnectNotify) {
                 Logger.DEBUG(string.Format(StringTable.GetString38(), server_id, client_id, stat.ToString()));
                 return;
             }

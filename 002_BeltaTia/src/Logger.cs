@@ -24,7 +24,6 @@ namespace BeltaTia
             if (string.IsNullOrEmpty(log_full_file_path)) return false;
 
             var log_path = Path.GetDirectoryName(log_full_file_path);
-            var log_file = Path.GetFileName(log_path);
 
             try
             {
