@@ -30,7 +30,7 @@ namespace EvnoLix
                     int.TryParse(builder.ToString(), out readValue);
                     return (T)(object)readValue;
                 }
-                else if (typeof(string) == typeof(string))
+                else if (typeof(T) == typeof(string))
                 {
                     return (T)(object)builder.ToString();
                 }

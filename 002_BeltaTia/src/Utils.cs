@@ -56,7 +56,7 @@ namespace BeltaTia
                     if (!int.TryParse(sb.ToString(), out val)) return def_value;
                     return (T)((object)val);
                 }
-                else if (typeof(string) == typeof(string))
+                else if (typeof(T) == typeof(string))
                 {
                     return (T)((object)sb.ToString());
                 }
@@ -162,7 +162,7 @@ namespace BeltaTia
                         // for example a string value read as int.
                         return (T)val;
                     }
-                    else if (typeof(string) == typeof(string))
+                    else if (typeof(T) == typeof(string))
                     {
                         var val = os_key.GetValue(key, default_value);
                         return (T)val;
